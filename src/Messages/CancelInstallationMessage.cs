@@ -1,0 +1,6 @@
+namespace Welnevel.Ted.Installer.Messages
+{
+  public class CancelInstallationMessage
+  {
+  }
+}
