@@ -66,10 +66,17 @@ namespace Welnevel.Ted.Installer
     private async void Current_DispatcherUnhandledException(object sender, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs e)
     {
       // Marks the exception handled so the application stays alive until the report is sent and
-      // the window closes.
+      // the window closes. A report that fails (e.g. offline) is dropped, since rethrowing it here
+      // would come back to this handler.
       e.Handled = true;
 
-      await InstallManager.ReportInstallationFatalError(e.Exception);
+      try
+      {
+        await InstallManager.ReportInstallationFatalError(e.Exception);
+      }
+      catch (Exception)
+      {
+      }
       Application.Current.MainWindow.Close();
     }
   }

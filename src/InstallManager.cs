@@ -185,7 +185,12 @@ namespace Welnevel.Ted.Installer
         var info = new ComputerInfo();
         // First throws if WMI returns no processor. On machines with several processors, only the
         // first is reported.
-        var cpu = new ManagementObjectSearcher("select * from Win32_Processor").Get().Cast<ManagementObject>().First();
+        ManagementObject cpu;
+        using (var searcher = new ManagementObjectSearcher("select * from Win32_Processor"))
+        using (var processors = searcher.Get())
+        {
+          cpu = processors.Cast<ManagementObject>().First();
+        }
 
         MachineName = Environment.MachineName;
         Domain = Environment.UserDomainName;
