@@ -40,9 +40,9 @@ namespace Welnevel.Ted.Installer
       var info = await GetComputerInformationAsync();
 
       string subject = String.Format("Ted.Installer-{0}: {1} - chyba v průběhu instalace", DistributionName, mailAddress.DisplayName);
-      string _Text = CreateErrorMessageAsync(info, message, exception, mailAddress);
+      string text = CreateErrorMessage(info, message, exception, mailAddress);
 
-      await Mailer.SendMessage(mailAddress, subject, _Text, true);
+      await Mailer.SendMessage(mailAddress, subject, text, true);
     }
 
     /// <summary>
@@ -55,70 +55,69 @@ namespace Welnevel.Ted.Installer
       // Placeholders map by index, not by argument order. {3} is the distribution name even though
       // it is passed last.
       var subject = String.Format("Ted.Installer-{3}: {0}\\{1}\\{2} - Fatal", info.MachineName, info.Domain, info.UserName, DistributionName);
-      var _Text = CreateErrorMessageAsync(info, exception.Message, exception);
+      var text = CreateErrorMessage(info, exception.Message, exception);
 
-      await Mailer.SendMessage(new MailAddress("installer@vendor.example"), subject, _Text, true);
+      await Mailer.SendMessage(new MailAddress("installer@vendor.example"), subject, text, true);
     }
 
     private static async Task<string> CreateRegistrationMessageAsync(string name, string email)
     {
       var info = await GetComputerInformationAsync();
 
-      StringBuilder _Text = new StringBuilder();
-      _Text.Append("<p>Nová instalace aplikací TED:<br/><br/></p>");
-      _Text.AppendFormat("<p>Datum: <b>{0:G}</b><br/>", DateTime.Now);
-      _Text.AppendFormat("Konfigurace: <b>{0}</b><br/>", DistributionName);
-      _Text.AppendFormat("Počítač: <b>{0}</b><br/>", info.MachineName);
-      _Text.AppendFormat("Doména: <b>{0}</b><br/>", info.Domain);
-      _Text.AppendFormat("Uživatel: <b>{0}</b><br/>", info.UserName);
-      _Text.AppendFormat("Registrační jméno: <b>{0}</b><br/>", name);
-      _Text.AppendFormat("Registrační e-mail: <b>{0}</b><br/>", email);
-      _Text.AppendFormat("Operační systém: <b>{0}</b><br/>", info.OperatingSystem);
-      _Text.AppendFormat("Procesor: <b>{0} (počer jader: {1}; počet logických procesorů: {2})</b><br/>", info.Processor, info.ProcessorCoresCount, info.ProcessorLogicalCoresCount);
+      StringBuilder text = new StringBuilder();
+      text.Append("<p>Nová instalace aplikací TED:<br/><br/></p>");
+      text.AppendFormat("<p>Datum: <b>{0:G}</b><br/>", DateTime.Now);
+      text.AppendFormat("Konfigurace: <b>{0}</b><br/>", DistributionName);
+      text.AppendFormat("Počítač: <b>{0}</b><br/>", info.MachineName);
+      text.AppendFormat("Doména: <b>{0}</b><br/>", info.Domain);
+      text.AppendFormat("Uživatel: <b>{0}</b><br/>", info.UserName);
+      text.AppendFormat("Registrační jméno: <b>{0}</b><br/>", name);
+      text.AppendFormat("Registrační e-mail: <b>{0}</b><br/>", email);
+      text.AppendFormat("Operační systém: <b>{0}</b><br/>", info.OperatingSystem);
+      text.AppendFormat("Procesor: <b>{0} (počer jader: {1}; počet logických procesorů: {2})</b><br/>", info.Processor, info.ProcessorCoresCount, info.ProcessorLogicalCoresCount);
       // Converts bytes to GB, e.g. 8589934592 / 1024 / 1024 / 1024 = 8.0.
-      _Text.AppendFormat("RAM: <b>{0:n1} GB</b><br/>", info.RAM / 1024.0 / 1024.0 / 1024.0);
-      _Text.AppendFormat("Rozlišení monitoru: <b>{0}x{1}</b><br/>", info.HorizontalScreenResolution, info.VerticalScreenResolution);
-      _Text.AppendFormat("IP adresa: <b>{0}</b><br/>", info.IPAddress);
-      _Text.AppendFormat("Město: <b>{0}</b><br/>", info.City);
-      _Text.AppendFormat("Souřadnice: <b>{0} {1}</b> (<a href=\"http://mapy.cz/?q={0} {1}\" target=\"mapycz\">Mapy.cz</a>)</p>", info.Latitude, info.Longitude);
+      text.AppendFormat("RAM: <b>{0:n1} GB</b><br/>", info.RAM / 1024.0 / 1024.0 / 1024.0);
+      text.AppendFormat("Rozlišení monitoru: <b>{0}x{1}</b><br/>", info.HorizontalScreenResolution, info.VerticalScreenResolution);
+      text.AppendFormat("IP adresa: <b>{0}</b><br/>", info.IPAddress);
+      text.AppendFormat("Město: <b>{0}</b><br/>", info.City);
+      text.AppendFormat("Souřadnice: <b>{0} {1}</b> (<a href=\"http://mapy.cz/?q={0} {1}\" target=\"mapycz\">Mapy.cz</a>)</p>", info.Latitude, info.Longitude);
 
-      return _Text.ToString();
+      return text.ToString();
     }
 
     /// <summary>
-    /// Runs synchronously despite its name. The registration name and e-mail lines appear only when
-    /// mailAddress is non-null.
+    /// The registration name and e-mail lines appear only when mailAddress is non-null.
     /// </summary>
-    private static string CreateErrorMessageAsync(InstallManager.ComputerInformation info, string message, System.Exception exception, MailAddress mailAddress = null)
+    private static string CreateErrorMessage(ComputerInformation info, string message, System.Exception exception, MailAddress mailAddress = null)
     {
-      StringBuilder _Text = new StringBuilder();
-      _Text.Append("<p>V průběhu instalací aplikací TED došlo k chybě:<br/><br/></p>");
-      _Text.AppendFormat("<p>Datum: <b>{0:G}</b><br/>", DateTime.Now);
-      _Text.AppendFormat("Konfigurace: <b>{0}</b><br/>", DistributionName);
-      _Text.AppendFormat("Počítač: <b>{0}</b><br/>", info.MachineName);
-      _Text.AppendFormat("Doména: <b>{0}</b><br/>", info.Domain);
-      _Text.AppendFormat("Uživatel: <b>{0}</b><br/>", info.UserName);
+      StringBuilder text = new StringBuilder();
+      text.Append("<p>V průběhu instalací aplikací TED došlo k chybě:<br/><br/></p>");
+      text.AppendFormat("<p>Datum: <b>{0:G}</b><br/>", DateTime.Now);
+      text.AppendFormat("Konfigurace: <b>{0}</b><br/>", DistributionName);
+      text.AppendFormat("Počítač: <b>{0}</b><br/>", info.MachineName);
+      text.AppendFormat("Doména: <b>{0}</b><br/>", info.Domain);
+      text.AppendFormat("Uživatel: <b>{0}</b><br/>", info.UserName);
 
       if (mailAddress != null)
       {
-        _Text.AppendFormat("Registrační jméno: <b>{0}</b><br/>", mailAddress.DisplayName);
-        _Text.AppendFormat("Registrační e-mail: <b>{0}</b><br/>", mailAddress.Address);
+        text.AppendFormat("Registrační jméno: <b>{0}</b><br/>", mailAddress.DisplayName);
+        text.AppendFormat("Registrační e-mail: <b>{0}</b><br/>", mailAddress.Address);
       }
 
-      _Text.AppendFormat("Operační systém: <b>{0}</b><br/>", info.OperatingSystem);
-      _Text.AppendFormat("Procesor: <b>{0} (počer jader: {1}; počet logických procesorů: {2})</b><br/>", info.Processor, info.ProcessorCoresCount, info.ProcessorLogicalCoresCount);
-      _Text.AppendFormat("RAM: <b>{0:n1} GB</b><br/>", info.RAM / 1024.0 / 1024.0 / 1024.0);
-      _Text.AppendFormat("Rozlišení monitoru: <b>{0}x{1}</b><br/>", info.HorizontalScreenResolution, info.VerticalScreenResolution);
-      _Text.AppendFormat("IP adresa: <b>{0}</b><br/>", info.IPAddress);
-      _Text.AppendFormat("Město: <b>{0}</b><br/>", info.City);
-      _Text.AppendFormat("Souřadnice: <b>{0} {1}</b> (<a href=\"http://mapy.cz/?q={0} {1}\" target=\"mapycz\">Mapy.cz</a>)</br></br>", info.Latitude, info.Longitude);
+      text.AppendFormat("Operační systém: <b>{0}</b><br/>", info.OperatingSystem);
+      text.AppendFormat("Procesor: <b>{0} (počer jader: {1}; počet logických procesorů: {2})</b><br/>", info.Processor, info.ProcessorCoresCount, info.ProcessorLogicalCoresCount);
+      text.AppendFormat("RAM: <b>{0:n1} GB</b><br/>", info.RAM / 1024.0 / 1024.0 / 1024.0);
+      text.AppendFormat("Rozlišení monitoru: <b>{0}x{1}</b><br/>", info.HorizontalScreenResolution, info.VerticalScreenResolution);
+      text.AppendFormat("IP adresa: <b>{0}</b><br/>", info.IPAddress);
+      text.AppendFormat("Město: <b>{0}</b><br/>", info.City);
+      text.AppendFormat("Souřadnice: <b>{0} {1}</b> (<a href=\"http://mapy.cz/?q={0} {1}\" target=\"mapycz\">Mapy.cz</a>)</br></br>", info.Latitude, info.Longitude);
 
-      _Text.AppendFormat("<p>Zpráva: <b>{0}</b><br/></p>", message);
+      text.AppendFormat("<p>Zpráva: <b>{0}</b><br/></p>", message);
       // The exception is formatted with ToString, so the type, message and stack trace are all
       // included.
-      _Text.AppendFormat("<p>Výjimka:<br/>{0}</p>", exception);
+      text.AppendFormat("<p>Výjimka:<br/>{0}</p>", exception);
 
-      return _Text.ToString();
+      return text.ToString();
     }
 
     private static async Task<ComputerInformation> GetComputerInformationAsync()
