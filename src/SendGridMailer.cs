@@ -23,9 +23,9 @@ namespace Welnevel.Ted.Installer
       var msg = CreateSendGridMessage(from, subject, text, isHtml);
 
       var credentials = new NetworkCredential("SENDGRID_USERNAME", "SENDGRID_PASSWORD");
-      var dev = new Web(credentials);
+      var transportWeb = new Web(credentials);
 
-      await dev.DeliverAsync(msg);
+      await transportWeb.DeliverAsync(msg);
     }
 
     private SendGridMessage CreateSendGridMessage(MailAddress from, string subject, string text, bool isHtml)
